@@ -1,0 +1,4 @@
+namespace DeepL.Rpc.Glossary
+{
+    public class AssemblyInfo { }
+}
