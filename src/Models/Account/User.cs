@@ -1,0 +1,12 @@
+namespace DeepL.Models.Account
+{
+    public class User
+    {
+        public User(bool isLoggedIn)
+        {
+            this.IsLoggedIn = isLoggedIn;
+        }
+
+        public bool IsLoggedIn { get; }
+    }
+}

@@ -1,0 +1,10 @@
+namespace DeepL.Models.Glossary
+{
+    public enum TermbaseRight
+    {
+        Unknown,
+        Read,
+        ReadWrite,
+        Admin
+    }
+}

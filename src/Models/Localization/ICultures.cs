@@ -1,0 +1,9 @@
+using System.Globalization;
+
+namespace DeepL.Models.Localization
+{
+    public interface ICultures
+    {
+        CultureInfo ResolveLanguageCode(string languageCode);
+    }
+}

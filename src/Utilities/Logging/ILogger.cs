@@ -1,0 +1,9 @@
+namespace DeepL.Utilities.Logging
+{
+    public interface ILogger
+    {
+        void Info(string messageTemplate, params object?[] propertyValues);
+
+        void Warning(string messageTemplate, params object?[] propertyValues);
+    }
+}
