@@ -29,24 +29,24 @@ namespace DeepL.Rpc.Glossary
   internal class GlossaryRequester : IGlossaryRequester
   {
     private static readonly JsonConvert jsonConverter = new JsonConvert(true);
-    private readonly ITextTranslationRules rulez;
+    private readonly ITextTranslationRules rules;
     private readonly ILogger logger;
     private readonly IHttpClientBuild httpClientBuild;
     private readonly Func<IUrl, JsonRpcRequestDto, ITextTranslationJsonRpcRequest> requestFactory;
     private readonly ICultures cultures;
     private IUrl? url;
 
-    public GlossaryRequester(Func<IHttpClientBuilder> httpClientBuilderFactory, ITextTranslationRules rulez,
+    public GlossaryRequester(Func<IHttpClientBuilder> httpClientBuilderFactory, ITextTranslationRules rules,
       ILoginFacade loginFacade, CompositeDisposable compositeDisposable, IRouter router, Func<IUrl,
         JsonRpcRequestDto, ITextTranslationJsonRpcRequest> requestFactory, ICultures cultures, ILogger logger)
     {
-      this.rulez = rulez;
+      this.rules = rules;
       this.logger = logger;
       this.requestFactory = requestFactory;
       this.cultures = cultures;
       httpClientBuild = httpClientBuilderFactory()
         .WithoutCommonRequestHeader()
-        .WithHttpClient(rulez.SetupHttpClient)
+        .WithHttpClient(rules.SetupHttpClient)
         .Create();
       // Re-resolves the address on every sign-in change, so a sign-out stops further calls. The
       // subscription lives as long as the given composite disposable.
@@ -253,11 +253,11 @@ namespace DeepL.Rpc.Glossary
       // A call with no parameters sends an empty object instead of null as its params.
       ITextTranslationJsonRpcRequest request = requestFactory(url, new JsonRpcRequestDto(functionName,
         param ?? new object(),
-        rulez.CreateId()));
+        rules.CreateId()));
       // The rules object checks the address again before posting.
       StringContent content = new(request.JsonContent, Encoding.UTF8, "application/json");
       HttpResponseMessage response = await httpClientBuild.CurrentHttpClient
-        .PostAsync(rulez.CheckUrl(request.Url.FullPathWithQuery), content, cancellationToken)
+        .PostAsync(rules.CheckUrl(request.Url.FullPathWithQuery), content, cancellationToken)
         .ConfigureAwait(false);
 
       return response;
