@@ -256,21 +256,16 @@ namespace DeepL.Rpc.Glossary
         rules.CreateId()));
       // The rules object checks the address again before posting.
       StringContent content = new(request.JsonContent, Encoding.UTF8, "application/json");
-      HttpResponseMessage response = await httpClientBuild.CurrentHttpClient
+      return await httpClientBuild.CurrentHttpClient
         .PostAsync(rules.CheckUrl(request.Url.FullPathWithQuery), content, cancellationToken)
         .ConfigureAwait(false);
-
-      return response;
     }
 
     private Termbase CreateTermbase(TermbaseDto termbaseDto)
     {
-      Guid termbaseId = Guid.Parse(termbaseDto.Id);
-      string name = termbaseDto.Name;
-      string value = termbaseDto.Rights;
       // Maps the server's one-letter rights codes. Any other value becomes Unknown rather than
       // failing.
-      Termbase result = new(termbaseId, name, value switch
+      Termbase result = new(Guid.Parse(termbaseDto.Id), termbaseDto.Name, termbaseDto.Rights switch
       {
         "a" => TermbaseRight.Admin,
         "e" => TermbaseRight.ReadWrite,
