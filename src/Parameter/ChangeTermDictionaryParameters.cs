@@ -8,7 +8,6 @@ namespace DeepL.Rpc.Glossary.Parameter
     internal class ChangeTermDictionaryParameters
     {
         public ChangeTermDictionaryParameters(string termbaseId, string languagePair, int previousId, string entries)
-
         {
             this.TermbaseId = termbaseId;
             this.LanguagePair = languagePair;
