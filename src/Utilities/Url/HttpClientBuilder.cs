@@ -1,20 +1,19 @@
 using System;
 using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Reflection;
 
 namespace DeepL.Utilities.Url
 {
     public class HttpClientBuilder : IHttpClientBuilder, IHttpClientBuild
     {
-        private bool withCommonRequestHeader = true;
         private Action<HttpClient> setup = _ => { };
 
         public HttpClient CurrentHttpClient { get; private set; } = null!;
 
+        /// <summary>
+        /// This builder adds no common request header, so there is nothing to leave out.
+        /// </summary>
         public IHttpClientBuilder WithoutCommonRequestHeader()
         {
-            withCommonRequestHeader = false;
             return this;
         }
 
@@ -25,20 +24,12 @@ namespace DeepL.Utilities.Url
         }
 
         /// <summary>
-        /// Creates the client and runs the given setup on it. The common request header is a
-        /// User-Agent naming this library and its version.
+        /// Creates the client and runs the given setup on it.
         /// </summary>
         public IHttpClientBuild Create()
         {
             CurrentHttpClient = new HttpClient();
             setup(CurrentHttpClient);
-            if (withCommonRequestHeader)
-            {
-                AssemblyName library = typeof(HttpClientBuilder).Assembly.GetName();
-                CurrentHttpClient.DefaultRequestHeaders.UserAgent.Add(
-                    new ProductInfoHeaderValue(library.Name!, library.Version!.ToString()));
-            }
-
             return this;
         }
     }
